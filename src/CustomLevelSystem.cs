@@ -7,5 +7,5 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "Level", menuName = "MyObjects/CustomLevel")]
 public class CustomLevelSystem : ScriptableObject
 {
-	public List<LevelInfo> levelList;
+	public List<LevelIdentifier> levelList;
 }

@@ -58,4 +58,9 @@ public enum StageType
     EXPERT
 }
 
+public enum MovementType
+{
+    NORMAL
+}
+
 #endregion

@@ -305,36 +305,7 @@ public class Player : MonoBehaviour
                         }
                         lastPerfectShootTime = lastPerfectShootTime + TIME_INTERVAL_BETWEEN_TWO_BALL;
 
-                        Ball g;
-                        if (GameManager.PaintMode)
-                        {
-                            g = PaintBallPool.instance.getABall();
-                            g.setBallSkin();
-                        }
-                        else
-                        {
-                            g = BallPool.instance.getABall();
-                        }
-
-                        g.gameObject.transform.position = new Vector3(0f, transform.position.y - 0.1f, getPlayerExactPos() + 0.25f + perfectModeExtraSpaceBetweenShoots);
-                        if (SettingsManager.instance != null && SettingsManager.instance.toggleForShowBallInsteadOfChar.isOn)
-                        {
-                            g.gameObject.transform.position = coloredBallGo.transform.position;
-                        }
-
-                        remainingBallCount--;
-                        SpecialModeManager.instance.updateRemainingBallCount(remainingBallCount);
-
-                        g.gameObject.SetActive(true);
-                        updatePlayerBallColor(true);
-
-                        PerfectManager.instance.ShootStarted();
-                        if (isFirstTimeShoot)
-                        {
-                            isFirstTimeShoot = false;
-                            playFireAnim();
-                            doShootingAnimation();
-                        }
+                        fireABall(perfectModeExtraSpaceBetweenShoots);
                         remainingTimeForShoot = TIME_INTERVAL_BETWEEN_TWO_BALL - diffTime;
                     }
                 }
@@ -351,6 +322,62 @@ public class Player : MonoBehaviour
                 lastPerfectShootTime = 0;
             }
         }
+    }
+
+    void fireABall(float perfectModeExtraSpaceBetweenShoots)
+    {
+        Ball g;
+        if (GameManager.PaintMode)
+        {
+            g = PaintBallPool.instance.getABall();
+            g.setBallSkin();
+        }
+        else
+        {
+            g = BallPool.instance.getABall();
+        }
+
+        g.gameObject.transform.position = new Vector3(0f, transform.position.y - 0.1f, getPlayerExactPos() + 0.25f + perfectModeExtraSpaceBetweenShoots);
+        if (SettingsManager.instance != null && SettingsManager.instance.toggleForShowBallInsteadOfChar.isOn)
+        {
+            g.gameObject.transform.position = coloredBallGo.transform.position;
+        }
+
+        remainingBallCount--;
+        SpecialModeManager.instance.updateRemainingBallCount(remainingBallCount);
+
+        g.gameObject.SetActive(true);
+        updatePlayerBallColor(true);
+
+        PerfectManager.instance.ShootStarted();
+        if (isFirstTimeShoot)
+        {
+            isFirstTimeShoot = false;
+            playFireAnim();
+            doShootingAnimation();
+        }
+    }
+
+    /// <summary>
+    /// Fires balls by itself, one TIME_INTERVAL_BETWEEN_TWO_BALL apart, for that long.
+    /// </summary>
+    public void doAutomaticalShooting(float seconds)
+    {
+        automaticalShotsLeft = (int)(seconds / TIME_INTERVAL_BETWEEN_TWO_BALL + 0.5f);
+        automaticalShoot();
+    }
+
+    int automaticalShotsLeft;
+    void automaticalShoot()
+    {
+        if (automaticalShotsLeft <= 0)
+        {
+            doPerfectShootClicked();
+            return;
+        }
+        automaticalShotsLeft--;
+        fireABall(0);
+        Invoke("automaticalShoot", TIME_INTERVAL_BETWEEN_TWO_BALL);
     }
 
     public void doPerfectShootClicked()
