@@ -56,12 +56,11 @@ public class MagicCharge : MonoBehaviour
 
         #region Third
 
-        // The third pair takes only the darker tint, so color_2 never reaches any particle system.
         ParticleSystem.ColorOverLifetimeModule colorModule_4 = parentParticle_4.colorOverLifetime;
         colorModule_4.enabled = true;
 
         Gradient grandient_4 = new Gradient();
-        grandient_4.SetKeys(new GradientColorKey[] { new GradientColorKey(darkerColor_2, 0.0f), new GradientColorKey(darkerColor_2, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 0.45f), new GradientAlphaKey(0.0f, 1.0f) });
+        grandient_4.SetKeys(new GradientColorKey[] { new GradientColorKey(color_2, 0.0f), new GradientColorKey(darkerColor_2, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
         colorModule_4.color = grandient_4;
 
         // Every parentParticle field has to be assigned, since each one is dereferenced with no

@@ -11,8 +11,8 @@ public class ServiceTests
         Color[] c = { new Color(1, 0, 0), new Color(0.5f, 0, 0), new Color(0, 1, 0), new Color(0, 0.5f, 0), new Color(0, 0, 1), new Color(0, 0, 0.5f) };
         magic.updateMagicCharge(c[0], c[1], c[2], c[3], c[4], c[5]);
         ParticleSystem[] systems = { magic.parentParticle_0, magic.parentParticle_1, magic.parentParticle_2, magic.parentParticle_3, magic.parentParticle_4, magic.parentParticle_5 };
-        Color[] first = { c[0], c[0], c[2], c[3], c[5], c[5] }, last = { c[1], c[1], c[3], c[3], c[5], c[5] };
-        int[] alphaKeys = { 4, 2, 4, 3, 3, 3 };
+        Color[] first = { c[0], c[0], c[2], c[3], c[4], c[5] }, last = { c[1], c[1], c[3], c[3], c[5], c[5] };
+        int[] alphaKeys = { 4, 2, 4, 3, 4, 3 };
         for (int i = 0; i < 6; i++)
         {
             Assert.True(systems[i].colorOverLifetime.enabled);
