@@ -18,20 +18,20 @@ public class MagicCharge : MonoBehaviour
         ParticleSystem.ColorOverLifetimeModule colorModule_0 = parentParticle_0.colorOverLifetime;
         colorModule_0.enabled = true;
 
-        Gradient grandient_0 = new Gradient();
+        Gradient gradient_0 = new Gradient();
         // Alpha fades in from 0 to full by 52% of lifetime, holds until 74%, then fades out, while
         // the colour darkens from start to end.
-        grandient_0.SetKeys(new GradientColorKey[] { new GradientColorKey(color_0, 0.0f), new GradientColorKey(darkerColor_0, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
-        colorModule_0.color = grandient_0;
+        gradient_0.SetKeys(new GradientColorKey[] { new GradientColorKey(color_0, 0.0f), new GradientColorKey(darkerColor_0, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
+        colorModule_0.color = gradient_0;
 
         // The companion system of each pair starts fully opaque and fades out linearly, so it
         // shows first while the main one fades in.
         ParticleSystem.ColorOverLifetimeModule colorModule_1 = parentParticle_1.colorOverLifetime;
         colorModule_1.enabled = true;
 
-        Gradient grandient_1 = new Gradient();
-        grandient_1.SetKeys(new GradientColorKey[] { new GradientColorKey(color_0, 0.0f), new GradientColorKey(darkerColor_0, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(0.0f, 1.0f) });
-        colorModule_1.color = grandient_1;
+        Gradient gradient_1 = new Gradient();
+        gradient_1.SetKeys(new GradientColorKey[] { new GradientColorKey(color_0, 0.0f), new GradientColorKey(darkerColor_0, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(0.0f, 1.0f) });
+        colorModule_1.color = gradient_1;
 
         #endregion
 
@@ -40,18 +40,18 @@ public class MagicCharge : MonoBehaviour
         ParticleSystem.ColorOverLifetimeModule colorModule_2 = parentParticle_2.colorOverLifetime;
         colorModule_2.enabled = true;
 
-        Gradient grandient_2 = new Gradient();
-        grandient_2.SetKeys(new GradientColorKey[] { new GradientColorKey(color_1, 0.0f), new GradientColorKey(darkerColor_1, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
-        colorModule_2.color = grandient_2;
+        Gradient gradient_2 = new Gradient();
+        gradient_2.SetKeys(new GradientColorKey[] { new GradientColorKey(color_1, 0.0f), new GradientColorKey(darkerColor_1, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
+        colorModule_2.color = gradient_2;
 
         ParticleSystem.ColorOverLifetimeModule colorModule_3 = parentParticle_3.colorOverLifetime;
         colorModule_3.enabled = true;
 
-        Gradient grandient_3 = new Gradient();
+        Gradient gradient_3 = new Gradient();
         // Both colour keys use the darker tint, so colour stays constant and only alpha changes:
         // opaque until 45% of lifetime, then fading to zero.
-        grandient_3.SetKeys(new GradientColorKey[] { new GradientColorKey(darkerColor_1, 0.0f), new GradientColorKey(darkerColor_1, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 0.45f), new GradientAlphaKey(0.0f, 1.0f) });
-        colorModule_3.color = grandient_3;
+        gradient_3.SetKeys(new GradientColorKey[] { new GradientColorKey(darkerColor_1, 0.0f), new GradientColorKey(darkerColor_1, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 0.45f), new GradientAlphaKey(0.0f, 1.0f) });
+        colorModule_3.color = gradient_3;
         #endregion
 
         #region Third
@@ -59,18 +59,18 @@ public class MagicCharge : MonoBehaviour
         ParticleSystem.ColorOverLifetimeModule colorModule_4 = parentParticle_4.colorOverLifetime;
         colorModule_4.enabled = true;
 
-        Gradient grandient_4 = new Gradient();
-        grandient_4.SetKeys(new GradientColorKey[] { new GradientColorKey(color_2, 0.0f), new GradientColorKey(darkerColor_2, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
-        colorModule_4.color = grandient_4;
+        Gradient gradient_4 = new Gradient();
+        gradient_4.SetKeys(new GradientColorKey[] { new GradientColorKey(color_2, 0.0f), new GradientColorKey(darkerColor_2, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(0.0f, 0.0f), new GradientAlphaKey(1.0f, 0.52f), new GradientAlphaKey(1.0f, 0.74f), new GradientAlphaKey(0.0f, 1.0f) });
+        colorModule_4.color = gradient_4;
 
         // Every parentParticle field has to be assigned, since each one is dereferenced with no
         // null check.
         ParticleSystem.ColorOverLifetimeModule colorModule_5 = parentParticle_5.colorOverLifetime;
         colorModule_5.enabled = true;
 
-        Gradient grandient_5 = new Gradient();
-        grandient_5.SetKeys(new GradientColorKey[] { new GradientColorKey(darkerColor_2, 0.0f), new GradientColorKey(darkerColor_2, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 0.45f), new GradientAlphaKey(0.0f, 1.0f) });
-        colorModule_5.color = grandient_5;
+        Gradient gradient_5 = new Gradient();
+        gradient_5.SetKeys(new GradientColorKey[] { new GradientColorKey(darkerColor_2, 0.0f), new GradientColorKey(darkerColor_2, 1.0f) }, new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 0.45f), new GradientAlphaKey(0.0f, 1.0f) });
+        colorModule_5.color = gradient_5;
         #endregion
     } 
 }
