@@ -544,7 +544,7 @@ public class Player : MonoBehaviour
 
     void animateCameraAtEndOfLevel()
     {
-        cameraContainer.transform.DOMove(new Vector3(0, Values.CAMERA_ANIMATION_END_Y_VALUE, Values.CAMERA_ANIMATION_END_Z_VALUE), Values.CAMERA_ANIMATION_COMPLETE_DURATIN, false);
-        cameraContainer.transform.DORotate(new Vector3(Values.CAMERA_ANIMATION_ROTATION_END_X_VALUE, 0,0), Values.CAMERA_ANIMATION_COMPLETE_DURATIN);
+        cameraContainer.transform.DOMove(new Vector3(0, Values.CAMERA_ANIMATION_END_Y_VALUE, Values.CAMERA_ANIMATION_END_Z_VALUE), Values.CAMERA_ANIMATION_COMPLETE_DURATION, false);
+        cameraContainer.transform.DORotate(new Vector3(Values.CAMERA_ANIMATION_ROTATION_END_X_VALUE, 0,0), Values.CAMERA_ANIMATION_COMPLETE_DURATION);
     }
 }

@@ -9,7 +9,7 @@ public static class Values
     public const float CAMERA_ANIMATION_START_DELAY = 0.5f;
     public const float CAMERA_ANIMATION_END_Y_VALUE = 6f;
     public const float CAMERA_ANIMATION_END_Z_VALUE = -4f;
-    public const float CAMERA_ANIMATION_COMPLETE_DURATIN = 1f;
+    public const float CAMERA_ANIMATION_COMPLETE_DURATION = 1f;
     public const float CAMERA_ANIMATION_ROTATION_END_X_VALUE = 300f;
 
     /// <summary>
