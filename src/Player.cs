@@ -271,8 +271,6 @@ public class Player : MonoBehaviour
                 if (clickPosition.y < Screen.height * 0.8f)
                 {
                     RectTransform result = PerfectManager.instance.nearMissButton.transform.GetComponent<RectTransform>();
-                    // Create a new Vector2 of the mouse position based on the width and height of the screen
-                    var mp = new Vector2(clickPosition.x / Screen.width, clickPosition.y / Screen.height);
                     // Convert the screen point to a local point inside the rect component
                     Vector2 localpoint = result.InverseTransformPoint(Input.mousePosition);
                     // Check if the rect component contains the local point
@@ -460,9 +458,6 @@ public class Player : MonoBehaviour
         }
 
         playFlyAnim();
-
-        float oldYPosition = transform.position.y;
-        float oldZPosition = transform.position.z;
 
         DOTween.Kill(transform);
         zTargetPosition = transform.position.z + 8f;
