@@ -106,8 +106,6 @@ public class ColorManager : MonoBehaviour
 		// had.
 		if (PaintBallMarketManager.instance.isThereAnySelectedBall())
 		{
-			int i = PaintBallMarketManager.instance.getNumberOfSelectedBall();
-
 			if (blockIndex % 2 == 0)
 			{
 				m.SetColor("_Color", theVersion.colorsForMatA.colorOpacity);

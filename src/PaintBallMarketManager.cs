@@ -20,11 +20,6 @@ public class PaintBallMarketManager : MonoBehaviour
         return selectedBallSkins.Count > 0;
     }
 
-    public int getNumberOfSelectedBall()
-    {
-        return selectedBallSkins.Count;
-    }
-
     /// <summary>
     /// The skin of the numberOfThrownBall-th ball: the selected skins take turns, and with none
     /// selected every ball has its own.
